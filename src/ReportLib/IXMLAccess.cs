@@ -1,0 +1,10 @@
+using System.Xml;
+
+namespace ReportLib
+{
+    public interface IXMLAccess
+    {
+        void LoadFromXML(XmlNode xNode);
+        XmlNode ToXmlNode();
+    }
+}

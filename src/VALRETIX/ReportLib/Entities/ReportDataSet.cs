@@ -1,0 +1,19 @@
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+namespace VALRETIX.ReportLib.Entities
+{
+    public class ReportDataSet : DataSet
+    {
+      
+
+        public ReportDataSet() : base()
+        {
+        }
+    }
+}
