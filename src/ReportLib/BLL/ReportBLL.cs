@@ -97,7 +97,7 @@ namespace ReportLib.BLL
         /// </summary>
         public void makeTree(TreeView tv, string userName)
         {
-            VALRETIX.ReportLib.DAL.userDAL u = new VALRETIX.ReportLib.DAL.userDAL();
+            VALRETIX.ReportLib.DAL.UserInfoDA u = new VALRETIX.ReportLib.DAL.UserInfoDA();
             VALRETIX.ReportLib.Entities.UserInfo ui = u.SelectUser(userName);
             
             try

@@ -4,7 +4,6 @@ using System.Data;
 using Commons.DAL;
 using Commons.Config;
 using Commons.Security;
-using Commons.Utils;
 
 namespace VALRETIX.ReportLib.DAL
 {

@@ -1,4 +1,3 @@
-using Commons.Entities;
 
 namespace VALRETIX.ReportLib.Entities
 {

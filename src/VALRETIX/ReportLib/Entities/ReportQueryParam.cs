@@ -1,6 +1,5 @@
 using System;
 
-using Commons.Entities;
 
 namespace VALRETIX.ReportLib.Entities
 {
