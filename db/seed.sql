@@ -1,8 +1,8 @@
--- Seed data for the stand-in: a three-level region tree, units at levels 1 (bureau), 2 (city) and
+-- Seed data for the stand-in: a three-level region tree (a street has DISTINCTION 0), units at levels 1 (bureau), 2 (city) and
 -- 3 (district) with a user each (password = user name + '123', stored as Encrypt.EnCrypt does),
 -- reports in several categories and levels, with content tables and a few report lines.
 INSERT INTO REGIONAL (REGIONALID, REGIONALNAME, PARREGIOANLID, DISTINCTION) VALUES
-  (1, '北京市', NULL, 1), (2, '海淀区', 1, 2), (3, '朝阳区', 1, 3), (4, '中关村街道', 2, 4);
+  (1, '北京市', NULL, 1), (2, '海淀区', 1, 2), (3, '朝阳区', 1, 3), (4, '中关村街道', 2, 0);
 
 INSERT INTO REPORTUNIT (UNITID, UNITNAME, SHORTNAME, UNITLEVEL, REGIONID) VALUES
   (1, '北京市畜牧兽医局', '市局', 1, 1),
