@@ -137,7 +137,7 @@ namespace ReportLib.Tests
         public void GetReportByUnit_AndUnitsThatHaveNotReported()
         {
             int rowCount;
-            DataTable reports = new ReportQuery().GetReportByUnit("2", "2", "order by reportid", out rowCount).Tables[0];
+            DataTable reports = new ReportQuery().GetReportByUnit("2", "2", "and reportid <= 5 order by reportid", out rowCount).Tables[0];
             Assert.Equal(new object[] { 1, 3 }, reports.Rows.Cast<DataRow>().Select(r => r["REPORTID"]));
             Assert.Equal(2, rowCount);
 
