@@ -141,9 +141,9 @@ namespace ReportLib.Tests
             Assert.Equal(new object[] { 1, 3 }, reports.Rows.Cast<DataRow>().Select(r => r["REPORTID"]));
             Assert.Equal(2, rowCount);
 
-            Assert.Equal(new object[] { 3, 4 }, new ReportQuery().getUnitListByTitle("自测结果").Tables[0].Rows.Cast<DataRow>().Select(r => r["UNITID"]));
-            new ReportLineBL("RPT_KT").Report(Db.Line(1, 2, 0), Db.User("haidian"));
-            Assert.Equal(new object[] { 4 }, new ReportQuery().getUnitListByTitle("自测结果").Tables[0].Rows.Cast<DataRow>().Select(r => r["UNITID"]));
+            Assert.Equal(new object[] { 3, 4 }, new ReportQuery().getUnitListByTitle("阳性场户").Tables[0].Rows.Cast<DataRow>().Select(r => r["UNITID"]));
+            new ReportLineBL("RPT_BYX").Report(Db.Line(3, 2, 0), Db.User("haidian"));
+            Assert.Equal(new object[] { 4 }, new ReportQuery().getUnitListByTitle("阳性场户").Tables[0].Rows.Cast<DataRow>().Select(r => r["UNITID"]));
         }
     }
 }
