@@ -225,3 +225,58 @@ BEGIN
   RETURN CAST(CONCAT(y, '-', mo, '-', d, ' ', h, ':', mi, ':', s) AS DATETIME);
 END//
 DELIMITER ;
+
+-- The Oracle package PKG_ReportInfoBySum: MariaDB packages can neither overload a name nor be read
+-- from information_schema, so its procedures stand in a database of that name. Each returns its
+-- rows with a SELECT (the package's ref cursor cur_OUT).
+DELIMITER //
+-- Creates a report's content table, in VALRETIX, from its CREATE statement.
+CREATE PROCEDURE PKG_ReportInfoBySum.Create_Table(CreateSQL TEXT, TableName VARCHAR(50))
+BEGIN
+  EXECUTE IMMEDIATE REGEXP_REPLACE(CreateSQL, '^\\s*create\\s+table\\s+', 'CREATE TABLE VALRETIX.');
+END//
+
+-- The reports that can be summed: those filled by the districts into a content table.
+CREATE PROCEDURE PKG_ReportInfoBySum.GET_REP_SUM_LIST()
+BEGIN
+  SELECT REPORTID, REPORTTITLE, TABLENAME, DURATION, CATEGORY FROM VALRETIX.REPORTINFO
+  WHERE UNITLEVEL = 3 AND TABLENAME IS NOT NULL ORDER BY REPORTID;
+END//
+
+-- The duration of the report of that name in s, and how many reports have that name in allCount.
+CREATE PROCEDURE PKG_ReportInfoBySum.GET_REP_Du(sReportName VARCHAR(200), OUT allCount INT, OUT s VARCHAR(1024))
+BEGIN
+  SELECT COUNT(*), MAX(DURATION) INTO allCount, s FROM VALRETIX.REPORTINFO WHERE REPORTTITLE = sReportName;
+END//
+
+-- The epidemics, all of them or those of one animal.
+CREATE PROCEDURE PKG_ReportInfoBySum.GetEpidemicForSum(AnimalID INT)
+BEGIN
+  SELECT e.EPIDEMICID, e.EPIDEMICNAME FROM VALRETIX.EPIDEMIC e
+  WHERE AnimalID IS NULL OR e.EPIDEMICID IN (SELECT x.EPIDEMICID FROM VALRETIX.EPIDEMICEXTEND x WHERE x.ANIMALID = AnimalID)
+  ORDER BY e.EPIDEMICID;
+END//
+
+-- The animals, all of them or those that an epidemic affects.
+CREATE PROCEDURE PKG_ReportInfoBySum.GetAnimalForSum(epidemicID INT)
+BEGIN
+  SELECT a.ANIMALID, a.ANIMALNAME FROM VALRETIX.ANIMAL a
+  WHERE epidemicID IS NULL OR a.ANIMALID IN (SELECT x.ANIMALID FROM VALRETIX.EPIDEMICEXTEND x WHERE x.EPIDEMICID = epidemicID)
+  ORDER BY a.ANIMALID;
+END//
+
+-- The summary of the report RPT_KT (各区县禽流感抗体自测结果汇总表) for ReportQuery.GetReportSumData:
+-- its content summed by animal over the lines of that year whose DURATION1 lies from sDuration1 to
+-- sDuration2 (sDuration1 alone when sDuration2 is empty), sAddSQL added to the condition on the lines
+-- (alias l); allCount is the number of rows.
+CREATE PROCEDURE PKG_ReportInfoBySum.SUM_RPT_KT(sYear VARCHAR(10), sDuration1 VARCHAR(10), sDuration2 VARCHAR(10), sAddSQL TEXT, OUT allCount INT)
+BEGIN
+  SET @sum_sql = CONCAT('SELECT c.COL1, SUM(c.COL2) AS COL2, SUM(c.COL3) AS COL3 FROM VALRETIX.RPT_KT c',
+    ' JOIN VALRETIX.REPORTLINE l ON l.LINEID = c.LINEID WHERE l.YEAR = ', QUOTE(sYear),
+    ' AND l.DURATION1 BETWEEN ', QUOTE(sDuration1), ' AND ', QUOTE(IFNULL(sDuration2, sDuration1)), ' ',
+    IFNULL(sAddSQL, ''), ' GROUP BY c.COL1 ORDER BY c.COL1');
+  EXECUTE IMMEDIATE CONCAT('SELECT COUNT(*) INTO @sum_count FROM (', @sum_sql, ') t');
+  SET allCount = @sum_count;
+  EXECUTE IMMEDIATE @sum_sql;
+END//
+DELIMITER ;
