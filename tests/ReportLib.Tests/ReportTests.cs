@@ -53,6 +53,19 @@ namespace ReportLib.Tests
         }
 
         [Fact]
+        public void TransformSQL_DefaultAndNullOperatorsAllValueAndTimeRange()
+        {
+            Report report = new Report("R02");
+            report.LoadFromXMLFile(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "Reports.xml"));
+            foreach (string value in new[] { "0", "ALL", " AND lineid > 2", "2026-01-01", "08:00:00", "2026-01-31", "18:00:00" })
+                report.AddParamValue(value);
+            report.TransformSQL();
+            Assert.Equal("select * from reportline where 1=1  AND status <> '0'    AND lineid > 2"
+                + "  AND reporttime BETWEEN TO_DATE('2026-01-01 08:00:00','YYYY-MM-DD HH24:MI:SS')  AND TO_DATE('2026-01-31 18:00:00', 'YYYY-MM-DD HH24:MI:SS') ",
+                report.SQLStatement);
+        }
+
+        [Fact]
         public void ParameterLists_NameTypeEntriesAndAllValues()
         {
             Report report = Load();
