@@ -168,11 +168,13 @@ namespace ReportLib.Tests
             Assert.Contains("鸭", html.ToString());
 
             ColType.Install.attch(this);
+            // The postback raises SelectedIndexChanged on the list.
+            System.Reflection.MethodInfo changed = typeof(DropDownList).GetMethod("OnSelectedIndexChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
             linked.SelectedIndex = 0;
-            typeof(DropDownList).GetMethod("OnSelectedIndexChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(linked, new object[] { System.EventArgs.Empty });
+            changed.Invoke(linked, new object[] { System.EventArgs.Empty });
             Assert.Null(_notified);
             linked.SelectedIndex = 1;
-            typeof(DropDownList).GetMethod("OnSelectedIndexChanged", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(linked, new object[] { System.EventArgs.Empty });
+            changed.Invoke(linked, new object[] { System.EventArgs.Empty });
             Assert.Same(linked, _notified);
             Assert.True(ColType.Install.HasLink);
         }
