@@ -12,6 +12,7 @@ class Program
 {
     static int Main(string[] args)
     {
+        Console.OutputEncoding = new System.Text.UTF8Encoding(false);
         string userName = args.Length > 0 ? args[0] : "city";
         string password = args.Length > 1 ? args[1] : "city123";
         UserInfo user = new UserInfoBL().Select(userName, Encrypt.EnCrypt(password));
