@@ -12,15 +12,8 @@ namespace Commons.DAL
 {
     public class DbProvider
     {
-        private class Param
-        {
-            public object Value;
-            public ParameterDirection Direction = ParameterDirection.Input;
-            public bool IsCursor;
-        }
-
         private readonly string _connectionString;
-        private readonly Dictionary<string, Param> _params = new Dictionary<string, Param>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, object> _params = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
         private MySqlConnection _connection;
         private MySqlTransaction _transaction;
 
@@ -42,25 +35,24 @@ namespace Commons.DAL
             return new DbProvider(setting.ConnectionString);
         }
 
-        private Param Set(string name, object value, ParameterDirection direction)
+        private void Set(string name, object value)
         {
-            Param p = new Param { Value = value, Direction = direction };
-            _params[name.TrimStart(':')] = p;
-            return p;
+            _params[name.TrimStart(':')] = value;
         }
 
-        public void SetString(string name, string value) { Set(name, value, ParameterDirection.Input); }
-        public void SetString(string name, ParameterDirection direction, int size) { Set(name, null, direction); }
-        public void SetInt(string name, int value) { Set(name, value, ParameterDirection.Input); }
-        public void SetInt(string name, ParameterDirection direction) { Set(name, null, direction); }
-        public void SetDouble(string name, double value) { Set(name, value, ParameterDirection.Input); }
-        public void SetDateTime(string name, DateTime value) { Set(name, value, ParameterDirection.Input); }
-        public void SetCursor(string name, ParameterDirection direction) { Set(name, null, direction).IsCursor = true; }
+        public void SetString(string name, string value) { Set(name, value); }
+        public void SetString(string name, ParameterDirection direction, int size) { Set(name, null); }
+        public void SetInt(string name, int value) { Set(name, value); }
+        public void SetInt(string name, ParameterDirection direction) { Set(name, null); }
+        public void SetDouble(string name, double value) { Set(name, value); }
+        public void SetDateTime(string name, DateTime value) { Set(name, value); }
+        /// <summary>Nothing to bind: the routine's SELECT gives the cursor's rows.</summary>
+        public void SetCursor(string name, ParameterDirection direction) { }
 
         public object GetParameterValue(string name)
         {
-            Param p;
-            return _params.TryGetValue(name.TrimStart(':'), out p) ? p.Value : null;
+            object value;
+            return _params.TryGetValue(name.TrimStart(':'), out value) ? value : null;
         }
 
         public void ClearParameters()
@@ -116,8 +108,8 @@ namespace Commons.DAL
                 if (CommandType == CommandType.StoredProcedure)
                     return CallProcedure(command, action);
                 command.CommandText = Translate(CommandText);
-                foreach (KeyValuePair<string, Param> p in _params)
-                    command.Parameters.AddWithValue("@" + p.Key, p.Value.Value ?? DBNull.Value);
+                foreach (KeyValuePair<string, object> p in _params)
+                    command.Parameters.AddWithValue("@" + p.Key, p.Value ?? DBNull.Value);
                 return action(command);
             }
             finally
@@ -175,12 +167,10 @@ namespace Commons.DAL
                 while (reader.Read())
                 {
                     string parameter = reader.GetString(0);
-                    Param p;
-                    _params.TryGetValue(parameter, out p);
                     if (reader.GetString(1) == "IN")
                     {
                         arguments.Add("@" + parameter);
-                        command.Parameters.AddWithValue("@" + parameter, p == null || p.Value == null ? DBNull.Value : p.Value);
+                        command.Parameters.AddWithValue("@" + parameter, GetParameterValue(parameter) ?? DBNull.Value);
                     }
                     else
                     {
@@ -194,7 +184,7 @@ namespace Commons.DAL
             foreach (string output in outputs)
             {
                 MySqlCommand read = new MySqlCommand("SELECT @out_" + output, command.Connection, _transaction);
-                Set(output, read.ExecuteScalar(), ParameterDirection.Output);
+                Set(output, read.ExecuteScalar());
             }
             return result;
         }

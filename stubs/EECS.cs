@@ -58,7 +58,7 @@ namespace EECS.Business.PreAlarm
         public DateTime StartDate { get; private set; }
         public DateTime EndDate { get; private set; }
 
-        /// <summary>The week before the date; the level (1 to 4) grows with the week of the year.</summary>
+        /// <summary>The week before the date; the level (1 to 4) cycles with the week of the year.</summary>
         public void PreAlarm()
         {
             EndDate = _date.Date;
