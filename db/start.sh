@@ -14,7 +14,7 @@ rm -rf "$data" && mkdir -p "$data"
 mariadb-install-db --no-defaults --user=root --datadir="$data/data" --auth-root-authentication-method=socket >"$data/install.log" 2>&1
 mariadbd --no-defaults --user=root --datadir="$data/data" --socket="$data/mysqld.sock" --pid-file="$data/mysqld.pid" \
   --bind-address=127.0.0.1 --port="$port" --skip-log-bin --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci \
-  --sql-mode=ORACLE,EMPTY_STRING_IS_NULL --lower-case-table-names=1 >"$data/server.log" 2>&1 &
+  --sql-mode=ORACLE,EMPTY_STRING_IS_NULL,NO_BACKSLASH_ESCAPES --lower-case-table-names=1 >"$data/server.log" 2>&1 &
 for _ in $(seq 100); do mariadb-admin --no-defaults --socket="$data/mysqld.sock" -uroot ping >/dev/null 2>&1 && break; sleep 0.2; done
 sql() { mariadb --no-defaults --socket="$data/mysqld.sock" -uroot --default-character-set=utf8mb4 "$@"; }
 sql -e "CREATE DATABASE VALRETIX; CREATE DATABASE PKG_ReportInfoBySum;

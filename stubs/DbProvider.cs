@@ -94,6 +94,7 @@ namespace Commons.DAL
             {
                 MySqlConnectionStringBuilder builder = new MySqlConnectionStringBuilder(_connectionString);
                 builder.AllowUserVariables = true;
+                builder.NoBackslashEscapes = true;
                 _connection = new MySqlConnection(builder.ConnectionString);
                 _connection.Open();
             }

@@ -63,17 +63,27 @@ namespace ReportLib.Tests
             Assert.Equal(id, new ANNOUNCEMENTBLL().SelectAnnouncementid(byTitle));
             DataTable states = new ANNOUNCEMENTBLL().SelectByTitle(byTitle).Tables[0];
             Assert.Equal(new object[] { "朝阳区动物疫病预防控制中心", "海淀区动物疫病预防控制中心" }, states.Rows.Cast<DataRow>().Select(r => r["RECEIVEUNITNAME"]).OrderBy(n => n));
+
+            // A page holds the newest announcements.
+            Send("较新" + title, "2027-01-01 10:00:00");
+            Send("最新" + title, "2027-01-02 10:00:00");
+            ANNOUNCEMENT ours = Received(3);
+            ours.TITLE = title;
+            DataTable firstPage = new ANNOUNCEMENTBLL().Select(ours, 2, 1, out allCount).Tables[0];
+            Assert.Equal(new[] { "最新" + title, "较新" + title }, firstPage.Rows.Cast<DataRow>().Select(r => r["TITLE"]));
         }
 
         [Fact]
         public void ANNOUNCEMENTBLL_SelectAnnouncementState_WithAndWithoutFilters()
         {
             int id = Send("状态" + System.DateTime.Now.Ticks, "2026-07-02 09:30:00");
+            int newest = Send("最新状态" + System.DateTime.Now.Ticks, "2027-12-01 09:30:00");
             UserInfo city = Db.User("city");
             int allCount;
             DataTable all = new ANNOUNCEMENTBLL().SelectAnnouncementState(city, 100, 1, out allCount).Tables[0];
             Assert.Contains(id, all.Rows.Cast<DataRow>().Select(r => System.Convert.ToInt32(r["ANNOUNCEMENTID"])));
             Assert.Equal(all.Rows.Count, allCount);
+            Assert.Equal(newest, System.Convert.ToInt32(new ANNOUNCEMENTBLL().SelectAnnouncementState(city, 1, 1, out allCount).Tables[0].Rows[0]["ANNOUNCEMENTID"]));
             Assert.Equal(0, new ANNOUNCEMENTBLL().SelectAnnouncementState(Db.User("haidian"), 100, 1, out allCount).Tables[0].Rows.Count);
 
             DataTable unreadThatDay = new ANNOUNCEMENTBLL().SelectAnnouncementState(city, "未读", "2026-07-02", 100, 1, out allCount).Tables[0];
@@ -127,6 +137,7 @@ namespace ReportLib.Tests
             DataTable page = new ANNOUNCEMENTREPLYBLL().Select(filter, 1, 2, out allCount).Tables[0];
             Assert.Equal(2, allCount);
             Assert.Equal("海淀区动物疫病预防控制中心", page.Rows.Cast<DataRow>().Single()["UNITNAME"]);
+            Assert.Equal(new System.DateTime(2026, 9, 5, 8, 0, 0), page.Rows[0]["REPLYTIME"]);
             Assert.Equal(2L, Db.Scalar("select REPLYCOUNT from ANNOUNCEMENTRECEIVEINFOVIEW where ANNOUNCEMENTID = " + id + " and RECEIVEUNITID = 3"));
         }
     }

@@ -64,6 +64,14 @@ namespace ReportLib.Tests
             object created = Db.Scalar("select count(*) from EPIDEMICALARMLOG");
             Assert.Equal(1, bl.InsertAlarmLog("各区县禽流感抗体自测结果汇总表", DateTime.Now, 5));
             Assert.Equal(created, Db.Scalar("select count(*) from EPIDEMICALARMLOG"));
+
+            // A title naming no epidemic asks about each configured one; each is compared with its own
+            // last warning (the stand-in gives level 1 for 2026-03-02).
+            Db.Execute("insert into EPIDEMICALARMLOG (EPIDEMICNAME, ALARMSTARTDATE, ALARMENDDATE, ALARMLEVEL, MODEL, CREATEDATE, REMARK) values " +
+                "('禽流感', ';a', ';b', ';1', ';m', '2026-03-01', '创建'), ('新城疫', ';a', ';b', ';3', ';m', '2026-03-01', '创建')");
+            object last = Db.Scalar("select max(ALARMLOGID) from EPIDEMICALARMLOG");
+            Assert.Equal(1, bl.InsertAlarmLog("北京市动物防疫监督检查站业务报表", new DateTime(2026, 3, 2), 5));
+            Assert.Equal("新城疫 3;1", Db.Scalar("select GROUP_CONCAT(CONCAT(EPIDEMICNAME, ' ', ALARMLEVEL)) from EPIDEMICALARMLOG where ALARMLOGID > " + last));
         }
     }
 
@@ -98,6 +106,16 @@ namespace ReportLib.Tests
             Assert.Equal("朝阳区", item.RegionalName);
             Assert.Equal("朝阳", item.CreatorUnitName);
             Assert.Equal("市疫控", item.OwnerShortName);
+
+            // Page by page, each line comes once.
+            int[] made = { Db.Line(1, 3, 20), Db.Line(1, 3, 20), Db.Line(1, 3, 20) };
+            Db.Execute("update REPORTLINE set YEAR = 2027 where LINEID >= " + made[0]);
+            param.StartYear = 2027;
+            param.PageSize = 2;
+            List<int> paged = new List<int>();
+            for (param.PageIndex = 1; param.PageIndex <= 2; param.PageIndex++)
+                paged.AddRange(new ReportQuery().Query(param, out rowCount).Select(i => i.ReportLineId));
+            Assert.Equal(made, paged.OrderBy(i => i));
         }
 
         [Fact]

@@ -44,6 +44,9 @@ namespace ReportLib.Tests
             Assert.Equal(1L, bl.RunSQLReturnDataSet("select count(*) from RPT_KT where LINEID = " + line).Tables[0].Rows[0][0]);
             Assert.True(bl.DeleteReportContent(line, "0"));
             Assert.Equal(0L, Db.Scalar("select count(*) from RPT_KT where LINEID = " + line));
+            // Oracle takes a backslash in a literal as itself.
+            Assert.Equal("", bl.InsertReportContent(line, Cells("COL1", @"珍珠鸡\B群\"), Cells("COL1", @"珍珠鸡\B群\")));
+            Assert.Equal(@"珍珠鸡\B群\", Db.Scalar("select COL1 from RPT_KT where LINEID = " + line));
             Assert.Null(bl.RunSQLReturnDataSet("select nothing from RPT_KT"));
         }
     }

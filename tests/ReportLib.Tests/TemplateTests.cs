@@ -77,6 +77,13 @@ namespace ReportLib.Tests
             Assert.Empty(reader.ReportColumns.Columns[1].Links.Links());
 
             Assert.Equal(0, new ReportTemplateReader("Data\\ReportTemplate.xml", "没有").ReportColumns.Count);
+
+            ReportTemplateReader later = new ReportTemplateReader();
+            later.XmlFileName = "Data\\ReportTemplate.xml";
+            later.ReportName = "抗体自测";
+            later.Init();
+            Assert.Equal(2, later.ReportHeader.ReportHeaderRow.Count);
+            Assert.Equal(2, later.ReportColumns.Count);
         }
 
         [Fact]

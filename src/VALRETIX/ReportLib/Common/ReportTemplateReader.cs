@@ -69,12 +69,11 @@ namespace VALRETIX.ReportLib.Common
             _reportName = reportName;
             Init();
         }
-        /// <summary>
-        /// This constructor leaves reportheader and reportcolumns null, so calling Init after it
-        /// fails inside the catch and both properties stay null.
-        /// </summary>
         public ReportTemplateReader()
-        { }
+        {
+            reportheader = new ReportHeader();
+            reportcolumns = new ReportColumns();
+        }
 
 
 

@@ -307,7 +307,7 @@ namespace VALRETIX.ReportLib.DAL
                                 strAlarmLevel = modelAlarms[i].AlarmLevel.ToString();
                                 strModal = modelAlarms[i].AlarmModelAlas.ToString();
                             }
-                            sql = string.Format(@"select b.* from EPIDEMICALARMLOG b where alarmlogid=( select max(a.alarmlogid) as alarmlogid from EPIDEMICALARMLOG a where a.EPIDEMICNAME='{0}'  and a.CreateDate<=To_Date('{1}','YYYY-MM-DD HH24:MI:SS') )", EscapeSql(strEpidemicName), date.ToString());
+                            sql = string.Format(@"select b.* from EPIDEMICALARMLOG b where alarmlogid=( select max(a.alarmlogid) as alarmlogid from EPIDEMICALARMLOG a where a.EPIDEMICNAME='{0}'  and a.CreateDate<=To_Date('{1}','YYYY-MM-DD HH24:MI:SS') )", EscapeSql(modelAlarms[i].EpidemicName), date.ToString());
                             _provider.CommandText = sql;
                             _provider.CommandType = CommandType.Text;
                             DataTable dt = _provider.ExecuteDataTable();

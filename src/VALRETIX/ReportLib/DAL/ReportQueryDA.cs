@@ -94,7 +94,7 @@ namespace VALRETIX.ReportLib.DAL {
 			if(param.ReportLineID != -1) {
 				strWhere += string.Format(" and a.lineid = {0}",param.ReportLineID);
 			}
-			string sql = string.Format(" where  rownum<={0}",param.PageIndex * param.PageSize);
+			string sql = string.Format(" where  rowN<={0}",param.PageIndex * param.PageSize);
 
 			try {
 				if(param.NeedPage) {
