@@ -120,11 +120,11 @@ namespace Commons.DAL
         }
 
         private static readonly Regex DeleteWithoutFrom = new Regex(@"^\s*DELETE\s+(?!FROM\b)", RegexOptions.IgnoreCase);
-        private static readonly Regex OtherDialect = new Regex(@"(?<![\w@:]):(\w+)|\[(\w+)\]|\bREAD\b", RegexOptions.IgnoreCase);
+        private static readonly Regex OtherDialect = new Regex(@"(?<![\w@:]):(\w+)|\bREAD\b", RegexOptions.IgnoreCase);
 
         /// <summary>
         /// Oracle's :name markers become @name; outside string literals, "DELETE t WHERE" gets its
-        /// FROM, [name] loses its brackets and the column READ is quoted.
+        /// FROM and the column READ is quoted.
         /// </summary>
         public static string Translate(string sql)
         {
@@ -141,9 +141,7 @@ namespace Commons.DAL
                     continue;
                 }
                 result.Append(OtherDialect.Replace(pieces[i], m =>
-                    m.Groups[1].Success ? "@" + m.Groups[1].Value
-                    : m.Groups[2].Success ? m.Groups[2].Value
-                    : "`" + m.Value + "`"));
+                    m.Groups[1].Success ? "@" + m.Groups[1].Value : "`" + m.Value + "`"));
             }
             return result.ToString();
         }

@@ -61,6 +61,10 @@ namespace ReportLib.Tests
             ANNOUNCEMENT byTitle = new ANNOUNCEMENT();
             byTitle.TITLE = title;
             Assert.Equal(id, new ANNOUNCEMENTBLL().SelectAnnouncementid(byTitle));
+            ANNOUNCEMENT none = new ANNOUNCEMENT();
+            none.TITLE = "无此" + title;
+            Assert.Equal(0, new ANNOUNCEMENTBLL().SelectAnnouncementid(none));
+            Assert.Equal("", new ANNOUNCEMENTBLL().SelectTitle(none));
             DataTable states = new ANNOUNCEMENTBLL().SelectByTitle(byTitle).Tables[0];
             Assert.Equal(new object[] { "朝阳区动物疫病预防控制中心", "海淀区动物疫病预防控制中心" }, states.Rows.Cast<DataRow>().Select(r => r["RECEIVEUNITNAME"]).OrderBy(n => n));
 
@@ -138,6 +142,9 @@ namespace ReportLib.Tests
             Assert.Equal(2, allCount);
             Assert.Equal("海淀区动物疫病预防控制中心", page.Rows.Cast<DataRow>().Single()["UNITNAME"]);
             Assert.Equal(new System.DateTime(2026, 9, 5, 8, 0, 0), page.Rows[0]["REPLYTIME"]);
+            ANNOUNCEMENTREPLY byPartTitle = new ANNOUNCEMENTREPLY();
+            byPartTitle.TITLE = title.Substring(2);
+            Assert.Equal(2, new ANNOUNCEMENTREPLYBLL().Select(byPartTitle, 10, 1, out allCount).Tables[0].Rows.Count);
             Assert.Equal(2L, Db.Scalar("select REPLYCOUNT from ANNOUNCEMENTRECEIVEINFOVIEW where ANNOUNCEMENTID = " + id + " and RECEIVEUNITID = 3"));
         }
     }

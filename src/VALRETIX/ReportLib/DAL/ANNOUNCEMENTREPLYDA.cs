@@ -133,7 +133,7 @@ namespace VALRETIX.ReportLib.DAL
 
 				if (announcement.TITLE != "")
 				{
-                    strSQL = strSQL + " AND SendTITLE like '" + EscapeSql(announcement.TITLE) + "'";
+                    strSQL = strSQL + " AND SendTITLE like '%" + EscapeSql(announcement.TITLE) + "%'";
 				}
 				
 				string commandText = "";
@@ -165,7 +165,7 @@ namespace VALRETIX.ReportLib.DAL
 		public void Dispose()
 		{
 			this.Dispose(true);
-			GC.SuppressFinalize(true);
+			GC.SuppressFinalize(this);
 		}
 		/// <summary>
 		/// 关闭数据库连接

@@ -19,7 +19,7 @@ namespace VALRETIX.ReportLib.DAL
 		/// <returns></returns>
 		internal System.Data.DataTable GetAllAnimal()
 		{
-			_provider.CommandText = "select [ANIMALID],[ANIMALNAME],[IMAGEPATH],[REMARK],[PARENTANIMALID] from ANIMAL ";
+			_provider.CommandText = "select ANIMALID,ANIMALNAME,IMAGEPATH,REMARK,PARENTANIMALID from ANIMAL ";
 			return _provider.ExecuteDataTable();
 		}
 		/// <summary>
@@ -28,7 +28,7 @@ namespace VALRETIX.ReportLib.DAL
 		/// <returns></returns>
 		internal System.Data.DataTable GetAllEpidemic()
 		{
-			_provider.CommandText = "select [EPIDEMICID],[EPIDEMICNAME],[PARENTEPIDEMICID],[IMAGEPATH],[REMARK],[INFECTED] from EPIDEMIC";
+			_provider.CommandText = "select EPIDEMICID,EPIDEMICNAME,PARENTEPIDEMICID,IMAGEPATH,REMARK,INFECTED from EPIDEMIC";
 			return _provider.ExecuteDataTable();
 		}
 
@@ -38,7 +38,7 @@ namespace VALRETIX.ReportLib.DAL
 		public void Dispose()
 		{
 			Dispose(true);
-			GC.SuppressFinalize(true);
+			GC.SuppressFinalize(this);
 		}
 
 		/// <summary>

@@ -143,7 +143,7 @@ namespace VALRETIX.ReportLib.DAL
 
                 _provider.CommandText = selectSql;
                 _provider.CommandType = CommandType.Text;
-                return _provider.ExecuteScalar().ToString();
+                return Convert.ToString(_provider.ExecuteScalar());
             }
             catch (Exception ex)
             {
@@ -202,7 +202,7 @@ namespace VALRETIX.ReportLib.DAL
 
                 _provider.CommandText = selectSql;
                 _provider.CommandType = CommandType.Text;
-                return Convert.ToInt32(_provider.ExecuteScalar().ToString());
+                return Convert.ToInt32(_provider.ExecuteScalar());
             }
             catch (Exception ex)
             {
@@ -300,7 +300,7 @@ namespace VALRETIX.ReportLib.DAL
 				{
 					insertSql += " AND CONTENT = '" + EscapeSql(announcement.CONTENT) + "'";
 				}
-				if (announcement.SENDTIME != null)
+				if (!string.IsNullOrEmpty(announcement.SENDTIME))
 				{
 					insertSql += " AND SENDTIME = TO_DATE('" + EscapeSql(announcement.SENDTIME) + "','YYYY-MM-DD HH24:MI:SS') ";
 				}
@@ -374,7 +374,7 @@ namespace VALRETIX.ReportLib.DAL
             }
             if (sendtime != "")
             {
-                selectSql += " and sendtime between TO_Date('" + EscapeSql(sendtime) + " 00:00:01','YYYY-MM-DD HH24:MI:SS') and  TO_Date('" + EscapeSql(sendtime) + " 23:59:59','YYYY-MM-DD HH24:MI:SS')";
+                selectSql += " and sendtime between TO_Date('" + EscapeSql(sendtime) + " 00:00:00','YYYY-MM-DD HH24:MI:SS') and  TO_Date('" + EscapeSql(sendtime) + " 23:59:59','YYYY-MM-DD HH24:MI:SS')";
             }
 
 			DataSet ds = new DataSet();
@@ -471,7 +471,7 @@ namespace VALRETIX.ReportLib.DAL
         public void Dispose()
         {
             Dispose(true);
-            System.GC.SuppressFinalize(true);
+            System.GC.SuppressFinalize(this);
 
         }
         public virtual void Dispose(bool disposing)

@@ -193,7 +193,7 @@ namespace VALRETIX.ReportLib.DAL
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize(true);
+            GC.SuppressFinalize(this);
         }
 
         public virtual void Dispose(bool disposing)

@@ -122,7 +122,7 @@ namespace VALRETIX.ReportLib.DAL
                     switch (strType)
                     {
                         case "System.Double":
-                            _provider.SetDouble(strKey, strValue == string.Empty ? -1 : double.Parse(strValue));
+                            _provider.SetDouble(strKey, string.IsNullOrEmpty(strValue) ? -1 : double.Parse(strValue));
                             break;
                         case "System.DateTime":
                             _provider.SetDateTime(strKey, strValue == string.Empty ? Convert.ToDateTime("1900-1-1") : Convert.ToDateTime(strValue));
@@ -175,7 +175,7 @@ namespace VALRETIX.ReportLib.DAL
                         switch (strType)
                         {
                             case "System.Double":
-                                _provider.SetDouble(strKey, strValue == string.Empty ? -1 : double.Parse(strValue));
+                                _provider.SetDouble(strKey, string.IsNullOrEmpty(strValue) ? -1 : double.Parse(strValue));
                                 break;
                             case "System.DateTime":
                                 _provider.SetDateTime(strKey, strValue == string.Empty ? Convert.ToDateTime("1900-1-1") : Convert.ToDateTime(strValue));
@@ -204,7 +204,7 @@ namespace VALRETIX.ReportLib.DAL
 		public void Dispose()
 		{
 			Dispose(true);
-			GC.SuppressFinalize(true);
+			GC.SuppressFinalize(this);
 		}
 
 		/// <summary>

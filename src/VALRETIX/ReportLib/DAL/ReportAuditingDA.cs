@@ -20,7 +20,7 @@ namespace VALRETIX.ReportLib.DAL
                 _provider.CommandText = " select xmldata from REPORTLINE where LineID =" + lineid;
                 _provider.CommandType = CommandType.Text;
                 object xmlobj = _provider.ExecuteScalar();
-                if (xmlobj.ToString()=="")
+                if (Convert.ToString(xmlobj)=="")
                 {
                     return false;
                 }
@@ -289,7 +289,7 @@ namespace VALRETIX.ReportLib.DAL
                             strAlarmEndDate = modelAlarms[i].EndDate.ToShortDateString();
                             strAlarmLevel = modelAlarms[i].AlarmLevel.ToString();
                             strModal = modelAlarms[i].AlarmModelAlas.ToString();
-                            sql = string.Format("insert into EPIDEMICALARMLOG (EPIDEMICNAME,ALARMSTARTDATE,ALARMENDDATE,ALARMLEVEL,MODEL,CREATEDATE,REMARK) values ('{0}','{1}','{2}','{3}','{4}',To_Date('{5}','YYYY-MM-DD HH24:MI:SS'),'{6}')", EscapeSql(modelAlarms[i].EpidemicName), str1AlarmStartDate + ";" + strAlarmStartDate, str1AlarmEndDate + ";" + strAlarmEndDate, str1AlarmLevel + ";" + strAlarmLevel, str1Modal + ";" + strModal, DateTime.Now.ToString(), strInsertDesc);
+                            sql = string.Format("insert into EPIDEMICALARMLOG (EPIDEMICNAME,ALARMSTARTDATE,ALARMENDDATE,ALARMLEVEL,MODEL,CREATEDATE,REMARK) values ('{0}','{1}','{2}','{3}','{4}',To_Date('{5}','YYYY-MM-DD HH24:MI:SS'),'{6}')", EscapeSql(modelAlarms[i].EpidemicName), str1AlarmStartDate + ";" + strAlarmStartDate, str1AlarmEndDate + ";" + strAlarmEndDate, str1AlarmLevel + ";" + strAlarmLevel, str1Modal + ";" + strModal, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), strInsertDesc);
                         }
                         else
                         {
@@ -330,7 +330,7 @@ namespace VALRETIX.ReportLib.DAL
                                     str1Modal = modelAlarms[i].AlarmModelAlas.ToString();
                                 }
 
-                                sql = string.Format("insert into EPIDEMICALARMLOG (EPIDEMICNAME,ALARMSTARTDATE,ALARMENDDATE,ALARMLEVEL,MODEL,CREATEDATE,REMARK) values ('{0}','{1}','{2}','{3}','{4}',To_Date('{5}','YYYY-MM-DD HH24:MI:SS'),'{6}')", EscapeSql(modelAlarms[i].EpidemicName), str1AlarmStartDate + ";" + strAlarmStartDate, str1AlarmEndDate + ";" + strAlarmEndDate, str1AlarmLevel + ";" + strAlarmLevel, str1Modal + ";" + strModal, DateTime.Now.ToString(), strInsertLogDesc);
+                                sql = string.Format("insert into EPIDEMICALARMLOG (EPIDEMICNAME,ALARMSTARTDATE,ALARMENDDATE,ALARMLEVEL,MODEL,CREATEDATE,REMARK) values ('{0}','{1}','{2}','{3}','{4}',To_Date('{5}','YYYY-MM-DD HH24:MI:SS'),'{6}')", EscapeSql(modelAlarms[i].EpidemicName), str1AlarmStartDate + ";" + strAlarmStartDate, str1AlarmEndDate + ";" + strAlarmEndDate, str1AlarmLevel + ";" + strAlarmLevel, str1Modal + ";" + strModal, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), strInsertLogDesc);
                             }
                             else
                             {
@@ -346,7 +346,7 @@ namespace VALRETIX.ReportLib.DAL
                                 str1Modal = dt.Rows[0]["MODEL"].ToString();
                                 intIndex = str1Modal.IndexOf(";");
                                 str1Modal = str1Modal.Substring(intIndex + 1);
-                                sql = string.Format("insert into EPIDEMICALARMLOG (EPIDEMICNAME,ALARMSTARTDATE,ALARMENDDATE,ALARMLEVEL,MODEL,CREATEDATE,REMARK) values ('{0}','{1}','{2}','{3}','{4}',To_Date('{5}','YYYY-MM-DD HH24:MI:SS'),'{6}')", EscapeSql(modelAlarms[i].EpidemicName), str1AlarmStartDate + ";" + strAlarmStartDate, str1AlarmEndDate + ";" + strAlarmEndDate, str1AlarmLevel + ";" + strAlarmLevel, str1Modal + ";" + strModal, DateTime.Now.ToString(), strInsertLogDesc);
+                                sql = string.Format("insert into EPIDEMICALARMLOG (EPIDEMICNAME,ALARMSTARTDATE,ALARMENDDATE,ALARMLEVEL,MODEL,CREATEDATE,REMARK) values ('{0}','{1}','{2}','{3}','{4}',To_Date('{5}','YYYY-MM-DD HH24:MI:SS'),'{6}')", EscapeSql(modelAlarms[i].EpidemicName), str1AlarmStartDate + ";" + strAlarmStartDate, str1AlarmEndDate + ";" + strAlarmEndDate, str1AlarmLevel + ";" + strAlarmLevel, str1Modal + ";" + strModal, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), strInsertLogDesc);
                             }
                             dt.Dispose();
                         }
@@ -388,7 +388,7 @@ namespace VALRETIX.ReportLib.DAL
         public void Dispose()
         {
             Dispose(true);
-            GC.SuppressFinalize(true);
+            GC.SuppressFinalize(this);
         }
 
         public virtual void Dispose(bool disposing)

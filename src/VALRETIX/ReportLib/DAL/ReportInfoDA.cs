@@ -169,7 +169,7 @@ namespace VALRETIX.ReportLib.DAL
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize(true);
+            GC.SuppressFinalize(this);
         }
         /// <summary>
         /// 关闭数据库连接

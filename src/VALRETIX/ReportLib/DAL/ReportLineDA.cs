@@ -64,8 +64,7 @@ namespace VALRETIX.ReportLib.DAL
 				_provider.CommandText =strSql ;
 				_provider.CommandType = CommandType.Text;
 				
-				IDataReader dateResult=_provider.ExecuteReader();
-
+				using(IDataReader dateResult=_provider.ExecuteReader())
 				while(dateResult.Read())
 				{
 					if(unitlevel == Convert.ToInt32(dateResult["UnitLevel"]))
@@ -116,8 +115,7 @@ namespace VALRETIX.ReportLib.DAL
 				_provider.CommandText =strSql ;
 				_provider.CommandType = CommandType.Text;
 				
-				IDataReader dateResult=_provider.ExecuteReader();
-
+				using(IDataReader dateResult=_provider.ExecuteReader())
 				while(dateResult.Read())
 				{
 					if(unitlevel == Convert.ToInt32(dateResult["UnitLevel"]))
@@ -182,14 +180,14 @@ namespace VALRETIX.ReportLib.DAL
 				//判断是哪级机构,省级机构直接上报为200，地市机构审核后为100
 				if (unitlevel == 2)//市级上报后无需审核直接为已审核（省级填报状态为审核通过 200）
 				{
-					_provider.CommandText = string.Format("update reportline set Status=20,REPORTUSER=:reportUser,REPORTTIME=to_date('{1}','yyyy_mm_dd hh24:mi:ss') where lineid={0}",lineId,System.DateTime.Now.ToString());
+					_provider.CommandText = string.Format("update reportline set Status=20,REPORTUSER=:reportUser,REPORTTIME=to_date('{1}','yyyy_mm_dd hh24:mi:ss') where lineid={0}",lineId,System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 					_provider.ClearParameters();
 					_provider.SetString(":reportUser", ReportUser);
 				}
 
                 if (unitlevel == 3)//省级上报，省级上报状态不分市级状态
 				{
-					_provider.CommandText = string.Format("update reportline set Status=5,REPORTUSER=:reportUser,REPORTTIME=to_date('{1}','yyyy_mm_dd hh24:mi:ss') where lineid={0}",lineId,System.DateTime.Now.ToString());
+					_provider.CommandText = string.Format("update reportline set Status=5,REPORTUSER=:reportUser,REPORTTIME=to_date('{1}','yyyy_mm_dd hh24:mi:ss') where lineid={0}",lineId,System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
 					_provider.ClearParameters();
 					_provider.SetString(":reportUser", ReportUser);
 				}
@@ -496,7 +494,7 @@ namespace VALRETIX.ReportLib.DAL
 		/// </summary>
 		public void Dispose(){
 			Dispose(true);
-			GC.SuppressFinalize(true);
+			GC.SuppressFinalize(this);
 		}
 
 		/// <summary>

@@ -51,7 +51,7 @@ namespace VALRETIX.ReportLib.DAL {
 		/// <returns>装载数据的IDataReader对象</returns>
 		public System.Data.IDataReader Select(ReportQueryParam param, out int rowCount) {
 			rowCount = 0;
-			string strSQL = "select rownum as rowN, a.*,b.nickname,c.shortname as creatorUnitName,c.unitid as creatorUnitId from reportlineview a left join reportuser b on a.creatorid=b.userid left join reportunit c on b.unitid=c.unitid where 1=1";
+			string strSQL = "select rownum as rowN, a.*,b.nickname,c.shortname as creatorUnitName,c.unitid as creatorUnitId from (select * from reportlineview order by lineid) a left join reportuser b on a.creatorid=b.userid left join reportunit c on b.unitid=c.unitid where 1=1";
 			if(param.User.UnitId > 0) {
 				if(param.User.UnitOfUser.Level == 1) {
 					strSQL += " and Status in (20,25,30) ";
@@ -132,7 +132,7 @@ namespace VALRETIX.ReportLib.DAL {
 			string strTitle = "";
 			string state = "";
 			string ddlstr = "";
-			string strMain = "select rownum as rowN,a.* from reportinfoview a where 1=1";
+			string strMain = "select rownum as rowN,a.* from (select * from reportinfoview order by reportid) a where 1=1";
 			//1.报表序列查询参数
 			if(param.ReportCategory != -1) {
 				cate =" CATEGORY="+param.ReportCategory;				
@@ -262,7 +262,7 @@ namespace VALRETIX.ReportLib.DAL {
 
 		public void Dispose() {
 			Dispose(true);
-			GC.SuppressFinalize(true);
+			GC.SuppressFinalize(this);
 		}
 
 		public virtual void Dispose(bool disposing) {

@@ -16,14 +16,14 @@ namespace VALRETIX.ReportLib.DAL
         public DataTable Select(string NotInUnitID)
         {
             DataSet ds = new DataSet();
-            string SQL = "Select UnitID,ShortName from ReportUnit where unitlevel not in (select unitlevel from reportunit where unitid in ('"
-                + NotInUnitID +"')) and unitid not in ("+NotInUnitID+") ";
+            string SQL = "Select UnitID,ShortName from ReportUnit where unitlevel not in (select unitlevel from reportunit where unitid in (:unitid)) and unitid not in (:unitid) ";
 
             SQL += " order by UnitID ";
             try
             {
                 _provider.CommandText = SQL;
                 _provider.CommandType = CommandType.Text;
+                _provider.SetString(":unitid", NotInUnitID);
                 ds = _provider.ExecuteDataset();
                 return ds.Tables[0];
             }
@@ -37,7 +37,7 @@ namespace VALRETIX.ReportLib.DAL
         public void Dispose()
         {
             this.Dispose(true);
-            GC.SuppressFinalize(true);
+            GC.SuppressFinalize(this);
         }
 
         public virtual void Dispose(bool disposing)

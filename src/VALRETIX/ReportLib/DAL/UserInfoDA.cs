@@ -199,7 +199,7 @@ namespace VALRETIX.ReportLib.DAL
         public void Dispose()
         {
             Dispose(true);
-            GC.SuppressFinalize(true);
+            GC.SuppressFinalize(this);
         }
 
         public virtual void Dispose(bool disposing)
