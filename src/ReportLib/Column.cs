@@ -68,6 +68,7 @@ namespace ReportLib
 		private void TransformLinkParams()
 		{			
 			string strLink=fLink;
+			fParamsCount=0;
 
 			string[] arrSubs = strLink.Split('#');
 			for(int i=0;i<arrSubs.Length;i++)
@@ -91,7 +92,7 @@ namespace ReportLib
 				}
 				else
 				{
-					if (fParamsCount > MaxParamCount)
+					if (fParamsCount >= MaxParamCount)
 						return;
 
 					int indexOfEqualsChar=arrSubs[i].IndexOf('=');					

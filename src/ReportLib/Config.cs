@@ -59,6 +59,11 @@ namespace ReportLib
 		public Config(string lID,string lTitle,string lAuthor,DateTime lDevelopDate,string lMemo)
 		{
 			fID=lID;fTitle=lTitle;fAuthor=lAuthor;fDevelopDate=lDevelopDate;fMemo=lMemo;
+			fControlItems=new ControlItemCollection();
+			fColumns=new ColumnCollection();
+			fParameters=new ParameterCollection();
+			fDateTimeParams=new DateTimeParameterCollection();
+			fCharts=new ChartCollection();
 		}
 
         /// <summary>
@@ -247,7 +252,7 @@ namespace ReportLib
 			{
 				if ((param.IsCodeType())&&(!param.Location.Equals(string.Empty)))
 				{
-					strValue=(string)param.Value;
+					strValue=Convert.ToString(param.Value);
 					switch (param.Flag)
 					{
 						case (ParameterFlag.StartDate):
@@ -257,7 +262,7 @@ namespace ReportLib
 							fDateTimeParams.Add(dtParam);
 							break;
 						case (ParameterFlag.EndDate):
-							dtParam=fDateTimeParams[fCurrentDateTimeParam];						
+							dtParam=CurrentDateTimeParam(param);						
 							if (dtParam.EndDate.Equals(string.Empty))
 								dtParam.EndDate=strValue;
 							else
@@ -269,11 +274,11 @@ namespace ReportLib
 							}
 							break;
 						case (ParameterFlag.StartTime):
-							dtParam=fDateTimeParams[fCurrentDateTimeParam];						
+							dtParam=CurrentDateTimeParam(param);						
 							dtParam.StartTime=strValue;
 							break;
 						case (ParameterFlag.EndTime):
-							dtParam=fDateTimeParams[fCurrentDateTimeParam];						
+							dtParam=CurrentDateTimeParam(param);						
 							dtParam.EndTime=strValue;
 							break;
 						default :
@@ -287,6 +292,18 @@ namespace ReportLib
 				fSQLStatement=fSQLStatement.Replace(dtParameter.Location,dtParameter.ToSQLClause());
 			}			
 			#endregion
+		}
+        /// <summary>
+        /// 當前的日期參數，前面沒有開始日期時按本參數新建一個
+        /// </summary>
+		private DateTimeParameter CurrentDateTimeParam(Parameter param)
+		{
+			if (fCurrentDateTimeParam<0)
+			{
+				fCurrentDateTimeParam++;
+				fDateTimeParams.Add(new DateTimeParameter(param.Name,param.Location,param.Operator));
+			}
+			return fDateTimeParams[fCurrentDateTimeParam];
 		}
         /// <summary>
         /// 根據實際查詢的條件對SQL語句進行轉換
@@ -475,10 +492,10 @@ namespace ReportLib
 			xmlDoc.Load(XMLFile);
 			this.XmlDoc=xmlDoc;			
 						
-			XmlNode xRoot=xmlDoc.ChildNodes[1];
+			XmlNode xRoot=xmlDoc.DocumentElement;
 			foreach(XmlNode xNode in xRoot.ChildNodes)
 			{			
-				if (((XmlAttribute)xNode.Attributes["id"]).Value.ToUpper()==fID.ToUpper())
+				if (xNode.Attributes!=null && xNode.Attributes["id"]!=null && ((XmlAttribute)xNode.Attributes["id"]).Value.ToUpper()==fID.ToUpper())
 				{
 					((IXMLAccess)this).LoadFromXML(xNode);
 

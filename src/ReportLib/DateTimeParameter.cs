@@ -160,7 +160,7 @@ namespace ReportLib
 
 			if (!fStartDate.Equals(string.Empty) && !fEndDate.Equals(string.Empty))
 			{
-				if (fStartDate.Length == 10 && fStartTime.Equals(string.Empty))
+				if (fStartDate.Length == 10 && fStartTime.Equals(string.Empty) && fEndTime.Equals(string.Empty))
 				{
 					dtTemp = DateTime.Parse(fEndDate).AddDays(1);
 					retStr = " AND " + fName + " >= TO_DATE('" + SqlText(fStartDate) + "','YYYY-MM-DD') AND " + 
@@ -175,7 +175,7 @@ namespace ReportLib
 					return retStr;
 				}
 				
-				if (!fStartTime.Equals(string.Empty))
+				if (!fStartTime.Equals(string.Empty) || !fEndTime.Equals(string.Empty))
 				{
 					retStr = " AND " + fName + " BETWEEN TO_DATE('" + SqlText(fStartDate) + " " + SqlText(fStartTime) + "','YYYY-MM-DD HH24:MI:SS') " +
 						" AND TO_DATE('" + SqlText(fEndDate) + " " + SqlText(fEndTime) + "', 'YYYY-MM-DD HH24:MI:SS') ";

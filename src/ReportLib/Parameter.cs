@@ -148,7 +148,7 @@ namespace ReportLib
 			string localValue = string.Empty;
 			try
 			{
-				localValue = (string)fValue;
+				localValue = Convert.ToString(fValue);
 			}
 			catch{}
 			if (localValue==null || localValue.Equals(string.Empty) || localValue=="ALL")

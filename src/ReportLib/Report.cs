@@ -197,6 +197,7 @@ namespace ReportLib
             fSQLStatement = string.Empty;
             fChartSQL = string.Empty;
             fSQLTemplate = string.Empty;
+            fChartSQLTemplate = string.Empty;
         }
 
         public bool IsSubReport()
@@ -215,7 +216,7 @@ namespace ReportLib
                 //只有类型为Code，并且存在Location本行才需要操作
                 if (lParam.IsCodeType() && (!lParam.Location.Equals(string.Empty)))
                 {
-                    lValue = (string)lParam.Value;
+                    lValue = Convert.ToString(lParam.Value);
                     switch (lParam.Flag)
                     {
                         case ParameterFlag.StartDate:
@@ -225,7 +226,7 @@ namespace ReportLib
                             fDateTimeParams.Add(lDateTime);
                             break;
                         case ParameterFlag.EndDate:
-                            DateTimeParameter lDateTimeParam = fDateTimeParams[fCurrentDateTimeParam];
+                            DateTimeParameter lDateTimeParam = CurrentDateTimeParam(lParam);
                             if(lDateTimeParam.EndDate.Equals(string.Empty))
                                 lDateTimeParam.EndDate = lValue;
                             else
@@ -237,11 +238,11 @@ namespace ReportLib
                             }
                             break;
                         case ParameterFlag.StartTime:
-                            DateTimeParameter lStartTimeParam = fDateTimeParams[fCurrentDateTimeParam];
+                            DateTimeParameter lStartTimeParam = CurrentDateTimeParam(lParam);
                             lStartTimeParam.StartTime = lValue;
                             break;
                         case ParameterFlag.EndTime:
-                            DateTimeParameter lEndTimeParam = fDateTimeParams[fCurrentDateTimeParam];
+                            DateTimeParameter lEndTimeParam = CurrentDateTimeParam(lParam);
                             lEndTimeParam.EndTime = lValue;
                             break;
                         default:
@@ -257,6 +258,17 @@ namespace ReportLib
                 fSQLStatement = fSQLStatement.Replace(lDateTimeParam.Location,lDateTimeParam.ToSQLClause());
                 fChartSQL = fChartSQL.Replace(lDateTimeParam.Location,lDateTimeParam.ToSQLClause());
             }
+        }
+
+        //当前的日期参数，前面没有开始日期时按本参数新建一个
+        private DateTimeParameter CurrentDateTimeParam(Parameter lParam)
+        {
+            if (fCurrentDateTimeParam < 0)
+            {
+                fCurrentDateTimeParam ++;
+                fDateTimeParams.Add(new DateTimeParameter(lParam.Name,lParam.Location,lParam.Operator));
+            }
+            return fDateTimeParams[fCurrentDateTimeParam];
         }
 
         //默认将SQL实体生成SQLStatement,并不执行SQL语句
@@ -377,7 +389,7 @@ namespace ReportLib
             lXmlDoc.XmlResolver = null;
             lXmlDoc.Load(XMLFile);
             fXmlDoc = lXmlDoc;
-            XmlNode lXmlReports = lXmlDoc.ChildNodes[1];
+            XmlNode lXmlReports = lXmlDoc.DocumentElement;
             foreach(XmlNode lXmlReport in lXmlReports.ChildNodes)
             {
                 if((lXmlReport.NodeType != XmlNodeType.Comment) && (lXmlReport.Attributes["id"].Value.ToUpper() == fID.ToUpper()))

@@ -36,6 +36,8 @@ namespace ReportLib.Tests
         {
             Assert.Throws<System.Exception>(() =>
                 new Report("R99").LoadFromXMLFile(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "Reports.xml")));
+            Assert.Throws<System.Exception>(() => new Config("R99", "", "", System.DateTime.Now, "")
+                .LoadFromXMLFile(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data", "Reports.xml")));
         }
 
         [Fact]
@@ -50,6 +52,19 @@ namespace ReportLib.Tests
             Assert.Equal("select * from reportline where 1=1  AND fulltitle  LIKE '%疫''苗%'   AND regionalid IN ( '','2','3')"
                 + "  AND createtime >= TO_DATE('2026-01-01','YYYY-MM-DD') AND createtime < TO_DATE('2026-02-01','YYYY-MM-DD') ",
                 report.SQLStatement);
+
+            // An end date with no start date before it.
+            report = new Report("R03");
+            report.SQLTemplate = "select * from reportline where 1=1 @end";
+            Parameter end = new Parameter();
+            end.Name = "createtime";
+            end.Operator = "<";
+            end.Location = "@end";
+            end.Flag = ParameterFlag.EndDate;
+            end.Value = "2026-01-31";
+            report.AddParameter(end);
+            report.TransformSQL();
+            Assert.Equal("select * from reportline where 1=1  AND createtime < TO_DATE('2026-01-31','YYYY-MM-DD')", report.SQLStatement);
         }
 
         [Fact]
@@ -88,6 +103,11 @@ namespace ReportLib.Tests
             column.AddLinkParam("lineid", "7");
             column.AddLinkParam(1, "2026");
             Assert.Equal("Detail.aspx?lineid=7&year=2026", column.RealLink);
+            column.Link = "Detail.aspx?unit=[UNITID]";
+            Assert.Equal(1, column.ParamsCount);
+            column.ResetRealLink();
+            column.AddLinkParam(0, "3");
+            Assert.Equal("Detail.aspx?unit=3", column.RealLink);
         }
     }
 }
