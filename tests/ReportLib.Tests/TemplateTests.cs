@@ -68,13 +68,15 @@ namespace ReportLib.Tests
             Assert.Equal("2", cell.ColSpan);
             Assert.Equal("合格数", reader.ReportHeader.ReportHeaderRow[1].ReportHeaderCells[1].Name);
 
-            Assert.Equal(2, reader.ReportColumns.Count);
+            Assert.Equal(3, reader.ReportColumns.Count);
             ReportColumn animal = reader.ReportColumns.Columns[0];
             Assert.Equal("2", animal.colType);
             Assert.Equal("COL1", animal.Links.Links()[0].Linkcol);
             Assert.Equal("select ANIMALID as id, ANIMALNAME as name from ANIMAL where PARENTANIMALID = 1", animal.Selects.SelectValue());
             Assert.Equal("COL2>COL3", reader.ReportColumns.Columns[1].SUM);
             Assert.Empty(reader.ReportColumns.Columns[1].Links.Links());
+            Assert.Equal("60", reader.ReportColumns.Columns[2].Width);
+            Assert.Empty(reader.ReportColumns.Columns[2].Links.Links());
 
             Assert.Equal(0, new ReportTemplateReader("Data\\ReportTemplate.xml", "没有").ReportColumns.Count);
 
@@ -83,7 +85,7 @@ namespace ReportLib.Tests
             later.ReportName = "抗体自测";
             later.Init();
             Assert.Equal(2, later.ReportHeader.ReportHeaderRow.Count);
-            Assert.Equal(2, later.ReportColumns.Count);
+            Assert.Equal(3, later.ReportColumns.Count);
         }
 
         [Fact]
@@ -153,6 +155,7 @@ namespace ReportLib.Tests
             grid.Columns.Add(new TemplateField { ItemTemplate = new GridViewTemplate("label", "COL1", Column(null)), EditItemTemplate = new GridViewTemplate("textboxedit", "COL1", Column(null)) });
             grid.Columns.Add(new TemplateField { ItemTemplate = new GridViewTemplate("textboxedit", "COL2", Column("COL2>COL3")), FooterTemplate = new GridViewTemplate("textboxadd", "COL2", Column("COL2<COL3")) });
             grid.Columns.Add(new TemplateField { ItemTemplate = new GridViewTemplate("dropdownlist", "COL1", animals, true, Column(null)) });
+            grid.Columns.Add(new TemplateField { ItemTemplate = new GridViewTemplate("textboxedit", "COL1", Column("COL1$COL2")) });
             grid.ShowFooter = true;
             grid.DataSource = data;
             grid.DataBind();
@@ -161,6 +164,7 @@ namespace ReportLib.Tests
             TextBox edit = (TextBox)grid.Rows[0].FindControl("textboxeditCOL2");
             Assert.Equal("120", edit.Text);
             Assert.Equal("isNumber('textboxeditCOL2');restrict(this,'textboxeditcol','COL2','>','COL3');", edit.Attributes["onblur"]);
+            Assert.Equal("isNumber('textboxeditCOL1');restrict(this,'textboxeditcol','COL1','$','COL2');", ((TextBox)grid.Rows[0].FindControl("textboxeditCOL1")).Attributes["onblur"]);
             TextBox add = (TextBox)grid.FooterRow.FindControl("textboxaddCOL2");
             Assert.Equal("isNumber('textboxaddCOL2');restrict(this,'textboxaddcol','COL2','<','COL3');", add.Attributes["onblur"]);
 

@@ -52,11 +52,11 @@ namespace VALRETIX.ReportLib.BLL
                             RetData.Add(reportInfo.ReportId, reportInfo);
                             if (unitInfo.Level == reportInfo.UnitLevel)
                             {
-                                myReportSet.Add(reportInfo.ReportId, reportInfo);
+                                myReportSet[reportInfo.ReportId] = reportInfo;
                             }
                             else
                             {
-                                SubReportSet.Add(reportInfo.ReportId, reportInfo);
+                                SubReportSet[reportInfo.ReportId] = reportInfo;
                             }
                         }
                     }
@@ -119,7 +119,14 @@ namespace VALRETIX.ReportLib.BLL
         public bool SetShow(int reportid, int isshow)
         {
             DAL.ReportInfoDA da = new DAL.ReportInfoDA();
-            return da.SetShow(reportid, isshow);
+            try
+            {
+                return da.SetShow(reportid, isshow);
+            }
+            finally
+            {
+                da.Dispose();
+            }
         }
     }
 }

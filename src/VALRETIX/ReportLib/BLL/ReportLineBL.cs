@@ -170,7 +170,14 @@ namespace VALRETIX.ReportLib.BLL
         {
             ReportLineDA reportlineda = new ReportLineDA();
             reportlineda.TableName = _TableName;
-            return reportlineda.UpdateStatus(lineid, status) > 0;
+            try
+            {
+                return reportlineda.UpdateStatus(lineid, status) > 0;
+            }
+            finally
+            {
+                reportlineda.Dispose();
+            }
         }
 
         /// <summary>

@@ -132,7 +132,8 @@ namespace VALRETIX.ReportLib.Common
                 {
                     tmpVar.Key = Convert.ToBoolean(columnList[i].Attributes["key"].Value);
 
-                    _datakeys += columnList[i].Attributes["id"].Value + ",";
+                    if (tmpVar.Key)
+                        _datakeys += columnList[i].Attributes["id"].Value + ",";
                 }
                 if (columnList[i].Attributes["webcontrol"] != null && columnList[i].Attributes["webcontrol"].Value != string.Empty)
                 {
@@ -265,17 +266,23 @@ namespace VALRETIX.ReportLib.Common
             else if (_columnsNeedBindList[columnCode] == 0)
             {
                 BasicInfoDA da = new BasicInfoDA(list[0].InnerText);
-                IDataReader dr = da.GetList(_columns);
-                while (dr.Read())
+                try
                 {
-                    if (dr[0] == System.DBNull.Value)
-                        continue;
-                    string key = dr[0].ToString();
-                    string val = dr[1] == System.DBNull.Value ? string.Empty : dr[1].ToString();
+                    using (IDataReader dr = da.GetList(_columns))
+                    while (dr.Read())
+                    {
+                        if (dr[0] == System.DBNull.Value)
+                            continue;
+                        string key = dr[0].ToString();
+                        string val = dr[1] == System.DBNull.Value ? string.Empty : dr[1].ToString();
 
-                    disc.Add(key, val);
+                        disc.Add(key, val);
+                    }
                 }
-                da.Dispose();
+                finally
+                {
+                    da.Dispose();
+                }
                 return disc;
             }
             //从指定的静态类中读取该记录的外键值，判断满足的条件

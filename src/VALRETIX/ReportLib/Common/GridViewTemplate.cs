@@ -118,6 +118,16 @@ namespace VALRETIX.ReportLib.Common  {
 								d.Attributes.Add("onblur", "restrict(this,'textboxeditcol','" + rc.SUM.Substring(0, rc.SUM.IndexOf(">")) + "','>','" + rc.SUM.Substring(rc.SUM.IndexOf(">") + 1) + "');");
 							}
 						}
+						if (rc.SUM.IndexOf("$") > 0) {
+							if (rc.valifyRule != "")
+							{
+								d.Attributes.Add("onblur", rc.valifyRule + "('" + d.ID + "');restrict(this,'textboxeditcol','" + rc.SUM.Substring(0, rc.SUM.IndexOf("$")) + "','$','" + rc.SUM.Substring(rc.SUM.IndexOf("$") + 1) + "');");
+							}
+							else
+							{
+								d.Attributes.Add("onblur", "restrict(this,'textboxeditcol','" + rc.SUM.Substring(0, rc.SUM.IndexOf("$")) + "','$','" + rc.SUM.Substring(rc.SUM.IndexOf("$") + 1) + "');");
+							}
+						}
 						if (rc.SUM.IndexOf("<") > 0) {
 							if (rc.valifyRule != "")
 							{

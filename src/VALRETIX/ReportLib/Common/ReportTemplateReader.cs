@@ -216,6 +216,7 @@ namespace VALRETIX.ReportLib.Common
         //综合前端显示的下拉数据框
         private void ReportSelectManage(XmlNodeList xnl, ref ReportSelect rs)
         {
+            if (xnl.Count == 0) return;
             XmlAttributeCollection xmlAttribute = xnl[0].Attributes;
             if (xmlAttribute == null) return;
             for (int i = 0; i < xmlAttribute.Count; i++)
@@ -228,8 +229,9 @@ namespace VALRETIX.ReportLib.Common
         //综合最终的链接是什么
         private void ReportSelectLinkage(XmlNodeList xnl, ref ReportLinkage rlk)
         {
-
-            // Replaces rlk with a new object built from the first linkage node's children.
+            // Replaces rlk with a new object built from the first linkage node's children; with no
+            // linkage node the empty one stays.
+            if (xnl.Count == 0) return;
             rlk = reportlink(xnl[0].ChildNodes);
         }
 
