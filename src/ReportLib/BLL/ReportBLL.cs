@@ -11,7 +11,7 @@ namespace ReportLib.BLL
         /// Adds one category node to the tree, with the reports at the given unit level and, under
         /// a child node, the reports owned by the given id.
         /// </summary>
-        private void gm(TreeView mi, DataTable table, string unitid, string categoryid)
+        private void AddCategoryNode(TreeView tv, DataTable table, string unitid, string categoryid)
         {
             string ownerid = unitid;
             string unitlevelid = unitid;
@@ -57,7 +57,7 @@ namespace ReportLib.BLL
             // reports are never shown without them.
             if (dv.Count > 0)
             {
-                mi.Nodes.Add(tn);
+                tv.Nodes.Add(tn);
                 for (int i = 0; i < dv.Count; i++)
                 {
                     // Titles of 14 or more characters are cut to 13; the full title stays in the
@@ -103,14 +103,12 @@ namespace ReportLib.BLL
             try
             {
                 ReportLib.DAL.TreeDateSet tds = new ReportLib.DAL.TreeDateSet();
-                DataTable dtt = tds.DataSetForTree(userName);
 
-                // The loop limit 5 matches the five category names known to gm.
+                // The loop limit 5 matches the five category names known to AddCategoryNode.
                 for (int i = 0; i < 5; i++)
                 {
-                    // Reloads the data on every pass, so dtt above is never used and the data is
-                    // fetched six times.
-                    gm(tv, tds.DataSetForTree(userName), ui.UnitOfUser.Level.ToString(), i.ToString());
+                    // Reloads the data on every pass.
+                    AddCategoryNode(tv, tds.DataSetForTree(userName), ui.UnitOfUser.Level.ToString(), i.ToString());
                 }
             }
             catch (Exception ex)
