@@ -51,7 +51,7 @@ namespace VALRETIX.ReportLib.BLL
                 ra_Entity.PreStatus = Status;
                 ra_Entity.ReportLineID = reportlineid;
 
-                if (userInfo.UnitOfUser.Level == 2)
+                if (userInfo.UnitOfUser.Level == (int)EnumUnitLevel.City)
                 {
                     if (type == 0)
                     {
@@ -65,7 +65,7 @@ namespace VALRETIX.ReportLib.BLL
                         ra_Entity.Opinion = "市级上报";
                     }
                 }
-                if (userInfo.UnitOfUser.Level == 3)
+                if (userInfo.UnitOfUser.Level == (int)EnumUnitLevel.Disctrict)
                 {
                     if (type == 0)
                     {

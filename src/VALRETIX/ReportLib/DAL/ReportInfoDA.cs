@@ -34,15 +34,13 @@ namespace VALRETIX.ReportLib.DAL
 			{
 				if (unitInfo != null)
 				{
-					if (unitInfo.Level != -1 &&
-						unitInfo.Level != 1 &&
-						unitInfo.Level == 3)
+					if (unitInfo.Level == (int)Entities.EnumUnitLevel.Disctrict)
 					{
 						commandText += " and ISSHOW = 1  and unitlevel = " + Convert.ToInt32(Entities.EnumUnitLevel.Disctrict).ToString();
 					}
 					else if (unitInfo.Level != -1 &&
-							unitInfo.Level != 1 &&
-							unitInfo.Level != 3)
+							unitInfo.Level != (int)Entities.EnumUnitLevel.Bereau &&
+							unitInfo.Level != (int)Entities.EnumUnitLevel.Disctrict)
 					{
                         commandText += " and ISSHOW = 1 and ownerid = " + unitInfo.UnitId.ToString();
 					}
@@ -119,15 +117,13 @@ namespace VALRETIX.ReportLib.DAL
 			string commandText = "select * from reportinfo where category = " + reportCategory.ToString();
 			if (unitInfo != null)
 			{
-				if (unitInfo.Level != -1 &&
-						unitInfo.Level != 1 &&
-						unitInfo.Level == 3)
+				if (unitInfo.Level == (int)Entities.EnumUnitLevel.Disctrict)
 				{
 					commandText += " and ISSHOW=1 and unitlevel = " + Convert.ToInt32(Entities.EnumUnitLevel.Disctrict).ToString();
 				}
 				else if (unitInfo.Level != -1 &&
-						unitInfo.Level != 1 &&
-						unitInfo.Level != 3)
+						unitInfo.Level != (int)Entities.EnumUnitLevel.Bereau &&
+						unitInfo.Level != (int)Entities.EnumUnitLevel.Disctrict)
 				{
 					commandText += " and ownerid = " + unitInfo.UnitId.ToString();
 				}

@@ -53,13 +53,13 @@ namespace VALRETIX.ReportLib.DAL {
 			rowCount = 0;
 			string strSQL = "select rownum as rowN, a.*,b.nickname,c.shortname as creatorUnitName,c.unitid as creatorUnitId from (select * from reportlineview order by lineid) a left join reportuser b on a.creatorid=b.userid left join reportunit c on b.unitid=c.unitid where 1=1";
 			if(param.User.UnitId > 0) {
-				if(param.User.UnitOfUser.Level == 1) {
+				if(param.User.UnitOfUser.Level == (int)EnumUnitLevel.Bereau) {
 					strSQL += " and Status in (20,25,30) ";
 				}
-				if(param.User.UnitOfUser.Level == 2) {
+				if(param.User.UnitOfUser.Level == (int)EnumUnitLevel.City) {
 					strSQL = strSQL + " and Status <> 0 and ownerid = '" + param.User.UnitId + "' ";
 				}
-				if(param.User.UnitOfUser.Level == 3) {
+				if(param.User.UnitOfUser.Level == (int)EnumUnitLevel.Disctrict) {
 					strSQL += " and a.ownerlevel =3 and c.unitid = " + param.User.UnitId;
 				}
 			}
@@ -77,10 +77,10 @@ namespace VALRETIX.ReportLib.DAL {
 			}
 			if(_queryType == 4) {
 				if(param.Status == -1) {
-					if(param.User.UnitOfUser.Level == 2) {
+					if(param.User.UnitOfUser.Level == (int)EnumUnitLevel.City) {
 						strWhere +=		" and a.Status in (25) " ;
 					}
-					if(param.User.UnitOfUser.Level == 3) {
+					if(param.User.UnitOfUser.Level == (int)EnumUnitLevel.Disctrict) {
 						strWhere += " and a.Status in (10,25) ";
 					}
 				}

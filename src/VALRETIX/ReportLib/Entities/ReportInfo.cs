@@ -137,11 +137,11 @@ namespace VALRETIX.ReportLib.Entities
         {
             get
             {
-                if (reportCategory == 0)
+                if (reportCategory == (int)EnumReportReportCategory.ZH)
                     return "综合";
-                else if (reportCategory == 1)
+                else if (reportCategory == (int)EnumReportReportCategory.KT)
                     return "抗体";
-                else if (reportCategory == 2)
+                else if (reportCategory == (int)EnumReportReportCategory.BYX)
                     return "病原学";
                 else
                     return string.Empty;
