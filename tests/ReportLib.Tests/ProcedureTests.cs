@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ReportLib.Tests
 {
-    /// <summary>The jobs that run through the procedures of PKG_ReportInfoBySum.</summary>
+    /// <summary>The calls that run through the procedures of PKG_ReportInfoBySum.</summary>
     public class ProcedureTests
     {
         private static object[] Column(DataSet ds, string name)
